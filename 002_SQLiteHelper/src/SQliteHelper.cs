@@ -154,11 +154,7 @@ namespace SQLiteHelper
                     sql = "create table " + Quote_Name(new_table_name) + " as select * from " + Quote_Name(old_table_name) + " where 1=2";
                 }
                 SQLiteCommand cmd = GetCommand(sql);
-                // ExecuteNonQuery on "create table ... as select" can return 0 even when the table
-                // is created, for example when it copies no rows or when copy_data is false. The
-                // method can then report false after the table already exists.
-                if (cmd.ExecuteNonQuery() > 0)//如果成功
-                { flag = true; }
+                cmd.ExecuteNonQuery(); flag = true;
             }
             catch (Exception ex)
             { Error_MB("Table_Add_From_Old",ex.ToString()); }
@@ -411,10 +407,7 @@ namespace SQLiteHelper
                     return false;
                 string ModifysqlstrD = "alter table " + Quote_Name(old_table_name) + " rename to " + Quote_Name(new_table_name);//放回查询语句
                 SQLiteCommand cmd = GetCommand(ModifysqlstrD);
-                // ALTER TABLE reports no changed rows, so this check can return false after a
-                // successful rename. The same holds for the add column below.
-                if (cmd.ExecuteNonQuery() > 0)//如果成功
-                { flag = true; }
+                cmd.ExecuteNonQuery(); flag = true;
             }
             catch (Exception ex)
             { Error_MB("Table_Update_Name", ex.ToString()); }
@@ -430,8 +423,7 @@ namespace SQLiteHelper
                     return false;
                 string sql = "alter table " + Quote_Name(tablename) + " add column " + Quote_Name(columnname) + " text";//放回查询语句
                 SQLiteCommand cmd = GetCommand(sql);
-                if (cmd.ExecuteNonQuery() > 0)//如果成功
-                { flag = true; }
+                cmd.ExecuteNonQuery(); flag = true;
             }
             catch (Exception ex)
             { Error_MB("Table_Column_Add", ex.ToString()); }
