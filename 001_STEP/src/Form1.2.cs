@@ -41,6 +41,15 @@ namespace STEP
         private int[] Dispvalue2 = new int[50];
         private bool Disp_EN = true;
         private List<DataToSee> DataList = new List<DataToSee>();
+        private int languages;
+        private bool comstatus;
+        private bool ModbusErr;
+        private Modbus.Device.ModbusSerialMaster modbusmaster;
+        private int datalength = 50;
+        private int valuecount;
+        private int Dispindex1, Dispindex2;
+        private StepDeviceInfo Deviceinfo;
+        private byte Deviceaddr;
         public Form1()
         {
             InitializeComponent();
@@ -111,9 +120,7 @@ namespace STEP
             string SerialPortNo = SerialportNO.Text;
             if (dll)
             {
-                // Text of a ComboBox is never null, so an empty selection goes on to the open call
-                // and fails there.
-                if (SerialPortNo != null)
+                if (!string.IsNullOrEmpty(SerialPortNo))
                 {
                     try
                     {
@@ -173,7 +180,7 @@ namespace STEP
             timerserch.Stop();
             try
             {
-                addrstart = Deviceinfo.CurrentDeviceAddr;
+                Deviceinfo.CurrentDeviceAddr = addrstart;
                 ushort[] temo = new ushort[1];
                 // A device counts as found only when register 298 echoes its own address and
                 // register 150 holds the selected model code. A read error at one address is
@@ -967,6 +974,97 @@ namespace STEP
                     }
                 }
             }
+        }
+
+        private void ConnectButton_Click(object sender, EventArgs e)
+        {
+            if (CommConect(true))
+            {
+                ModbusErr = false;
+                com_status_Control = true;
+                CurrentDeviceAddr_Set(Deviceinfo.CurrentDeviceAddr);
+            }
+        }
+
+        private void DisConnectButton_Click(object sender, EventArgs e)
+        {
+            ModbusCom.CommDisconnect();
+            com_status_Control = false;
+        }
+
+        private void CommRefresh_Click(object sender, EventArgs e)
+        {
+            CheckAvailablePorts(true);
+        }
+
+        private void SearchButton_Click(object sender, EventArgs e)
+        {
+            Deviceaddr = 0;
+            addrstart = 1;
+            addrsearchend = 0;
+            if (CommConect(true))
+            {
+                ConnectButton.Enabled = false;
+                DeviceID.Enabled = false;
+                SerialportNO.Enabled = false;
+                CommRefresh.Enabled = false;
+                timerserch.Start();
+            }
+        }
+
+        private void WriteSingleModbusData(ushort addr, ushort value)
+        {
+            ModbusCom.WriteSingleRegister(Deviceinfo.CurrentDeviceAddr, addr, value);
+        }
+
+        private void WriteMultiModbusData(ushort addr, ushort[] values)
+        {
+            ModbusCom.WriteMultipleRegisters(Deviceinfo.CurrentDeviceAddr, addr, values);
+        }
+
+        /// <summary>
+        /// 把值写入控件Tag中的寄存器，写入失败只记录到控制台
+        /// </summary>
+        private void WriteTagRegister(Control control, int value)
+        {
+            try
+            {
+                WriteSingleModbusData(Convert.ToUInt16(control.Tag), (ushort)value);
+            }
+            catch (Exception err)
+            {
+                Console.WriteLine(DateTime.Now.ToString() + " " + err.Message);
+            }
+        }
+
+        private void input_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            ComboBox temp = (ComboBox)sender;
+            if (comstatus && temp.SelectedIndex >= 0)
+            {
+                WriteTagRegister(temp, temp.SelectedIndex);
+            }
+        }
+
+        private void output_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            input_SelectedIndexChanged(sender, e);
+        }
+
+        private void Port_button_MouseDown(object sender, MouseEventArgs e)
+        {
+            WriteTagRegister((Control)sender, 1);
+        }
+
+        private void Port_button_MouseUp(object sender, MouseEventArgs e)
+        {
+            WriteTagRegister((Control)sender, 0);
+        }
+
+        private void checkBoxout1_CheckedChanged(object sender, EventArgs e)
+        {
+            CheckBox temp = (CheckBox)sender;
+            WriteTagRegister(temp, temp.Checked ? 1 : 0);
         }
     }
 }

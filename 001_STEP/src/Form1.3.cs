@@ -674,5 +674,144 @@ namespace STEP
                 chart1.Series["Real-time data 2"].Points.DataBindY(Dispvalue2);
             }
         }
+
+        /// <summary>
+        /// 从数据库cmd表读取多段指令列表
+        /// </summary>
+        void SetCmdTable()
+        {
+            CmdList.Clear();
+            DataSet Dt = select_table("cmd");
+            foreach (DataRow row in Dt.Tables[0].Rows)
+            {
+                CmdList.Add(new CmdTable { code = Convert.ToUInt16(row["code"].ToString()), cmdstring = row["cmdstring"].ToString(), cmdstring_en = row["cmdstring_en"].ToString(), kind = row["kind"].ToString() });
+            }
+        }
+
+        /// <summary>
+        /// 从设备读取参数到MBValue，all为true时读取全部，否则只读取显示类型为disptype的参数
+        /// </summary>
+        void ReadMData(int disptype, bool all)
+        {
+            foreach (MBTable M in MBList)
+            {
+                if (all || M.Disptype == disptype)
+                {
+                    try
+                    {
+                        ushort[] regs = ModbusCom.ReadHoldingRegisters(Deviceinfo.CurrentDeviceAddr, M.addr, M.length);
+                        if (M.length == 1)
+                        {
+                            MBValue[M.valueindex] = M.sign == 1 ? (long)(short)regs[0] : regs[0];
+                        }
+                        else
+                        {
+                            // Low word first, as LoadMCData decodes.
+                            int value = regs[0] | (regs[1] << 16);
+                            MBValue[M.valueindex] = M.sign == 1 ? (long)value : (uint)value;
+                        }
+                    }
+                    catch (Exception err)
+                    {
+                        System.Console.WriteLine(DateTime.Now.ToString() + " " + err.Message);
+                        ModbusErr = true;
+                        return;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// 把MBValue显示到对应的控件上
+        /// </summary>
+        void UpdateMData(int disptype, bool all)
+        {
+            foreach (MBTable M in MBList)
+            {
+                if ((all || M.Disptype == disptype) && M.console != null)
+                {
+                    long value = MBValue[M.valueindex];
+                    for (int i = 0; i < M.console.Length; i++)
+                    {
+                        if (M.console[i] is TextBox)
+                        {
+                            ((TextBox)M.console[i]).Text = value.ToString();
+                        }
+                        else if (M.console[i] is ComboBox)
+                        {
+                            ComboBox temp = (ComboBox)M.console[i];
+                            if (value >= 0 && value < temp.Items.Count)
+                            {
+                                temp.SelectedIndex = (int)value;
+                            }
+                        }
+                        else if (M.console[i] is PictureBox)
+                        {
+                            // The picture box at position i shows bit i of the value.
+                            ((PictureBox)M.console[i]).Image = (value >> i & 1) == 1 ? Properties.Resources.green : Properties.Resources.red;
+                        }
+                    }
+                }
+            }
+        }
+
+        private void timer_Tick(object sender, EventArgs e)
+        {
+            if (comstatus)
+            {
+                if (TabPage.SelectedTab == Page_Chart)
+                {
+                    Page_Chart_Read();
+                    Page_Chart_Update();
+                }
+                ReadMData(1, false);
+                UpdateMData(1, false);
+            }
+        }
+
+        /// <summary>
+        /// 写入参数：把修改过的设定值写入设备，然后读回
+        /// </summary>
+        private void buttonWrite_Click(object sender, EventArgs e)
+        {
+            if (!com_status_Control)
+            {
+                if (languages == 0)
+                {
+                    MessageBox.Show("设备未连接！");
+                    return;
+                }
+                MessageBox.Show("The device is not connected!");
+                return;
+            }
+            Cursor.Current = Cursors.WaitCursor;
+            foreach (MBTable M in MBList)
+            {
+                // Only parameters (display type 0) are written; status values change on the drive.
+                if (M.Disptype == 0 && MBDTValue[M.valueindex] != MBValue[M.valueindex])
+                {
+                    long value = MBDTValue[M.valueindex];
+                    try
+                    {
+                        if (M.length == 1)
+                        {
+                            WriteSingleModbusData(M.addr, (ushort)value);
+                        }
+                        else
+                        {
+                            WriteMultiModbusData(M.addr, new ushort[] { (ushort)(value & 65535), (ushort)(value >> 16 & 65535) });
+                        }
+                    }
+                    catch (Exception err)
+                    {
+                        System.Console.WriteLine(DateTime.Now.ToString() + " " + err.Message);
+                    }
+                }
+            }
+            ReadMData(0, true);
+            UpdateMData(0, true);
+            updateDTValue();
+            Cursor.Current = Cursors.Default;
+        }
     }
 }

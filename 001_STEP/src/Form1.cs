@@ -201,9 +201,9 @@ namespace STEP
 					// gets "0"; a closed cell is cleared.
 					string kind = cmdTable.kind.Split(new char[] { '.' })[1];
 					MCdataView.Rows[row].Cells[0].Value = segment.ToString();
-					// The segment counter advances only when the cell text equals this literal
-					// command string.
-					if (MCdataView.Rows[row].Cells[1].Value.ToString() == "段落结束")
+					// The segment counter advances only after the program-end command, in either
+					// language.
+					if (MCdataView.Rows[row].Cells[1].Value.ToString() == "段落结束" || MCdataView.Rows[row].Cells[1].Value.ToString() == "Program end")
 					{
 						segment++;
 					}
@@ -1155,6 +1155,117 @@ namespace STEP
 						this.Loading(item2, resources);
 					}
 				}
+			}
+		}
+
+		/// <summary>
+		/// Fills each combo box with the device column's comma list, keeping its selection when the
+		/// new list is long enough.
+		/// </summary>
+		private void language_Items(string column, ComboBox[] boxes)
+		{
+			foreach (ComboBox box in boxes)
+			{
+				this.language_Items(column, box, box.Items);
+			}
+		}
+
+		private void language_Items(string column, ListBox[] boxes)
+		{
+			foreach (ListBox box in boxes)
+			{
+				this.language_Items(column, box, box.Items);
+			}
+		}
+
+		private void language_Items(string column, ListControl box, System.Collections.IList items)
+		{
+			int index = box.SelectedIndex;
+			items.Clear();
+			foreach (string item in this.select_device_col(column))
+			{
+				items.Add(item);
+			}
+			if (index < items.Count)
+			{
+				box.SelectedIndex = index;
+			}
+		}
+
+		private void language_Items(string column, DataGridViewComboBoxColumn[] columns)
+		{
+			foreach (DataGridViewComboBoxColumn col in columns)
+			{
+				col.Items.Clear();
+				col.Items.AddRange(this.select_device_col(column));
+			}
+		}
+
+		private void lan_china()
+		{
+			this.lan_set("zh-CN", "", "Real-time data 1", "实时数据1", "Real-time data 2", "实时数据2");
+		}
+
+		private void lan_en()
+		{
+			this.lan_set("en", "_en", "实时数据1", "Real-time data 1", "实时数据2", "Real-time data 2");
+		}
+
+		/// <summary>
+		/// Switches every text of the window to the culture's resources and the device lists to the
+		/// columns ending in suffix, then keeps the choice in the settings.
+		/// </summary>
+		private void lan_set(string culture, string suffix, string oldseries1, string series1, string oldseries2, string series2)
+		{
+			Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(culture);
+			ComponentResourceManager resources = new ComponentResourceManager(typeof(Form1));
+			this.ApplyText(this, resources);
+			foreach (DataGridViewColumn column in dataGridSetting.Columns)
+			{
+				resources.ApplyResources(column, column.Name);
+			}
+			foreach (DataGridViewColumn column in MCdataView.Columns)
+			{
+				resources.ApplyResources(column, column.Name);
+			}
+			foreach (ToolStripMenuItem item in contextMenuStrip.Items)
+			{
+				this.Loading(item, resources);
+			}
+			int listindex = listBox1.SelectedIndex;
+			this.SetParaList(Deviceinfo.CurrentDeviceName);
+			this.language_Items("control" + suffix, new ComboBox[] { comboBox2 });
+			this.language_Items("orign" + suffix, new ComboBox[] { comboBox17 });
+			this.language_Items("signame" + suffix, new ComboBox[] { comboBox14, comboBox15 });
+			this.language_Items("input" + suffix, new ComboBox[] { comboBox1, comboBox3, comboBox4, comboBox5, comboBox6, comboBox7, comboBox8 });
+			this.language_Items("output" + suffix, new ComboBox[] { comboBox9, comboBox10, comboBox11, comboBox12 });
+			this.language_Items("list" + suffix, new ListBox[] { listBox1 });
+			this.language_Items("view" + suffix, new DataGridViewComboBoxColumn[] { (DataGridViewComboBoxColumn)MCdataView.Columns[1] });
+			listBox1.SelectedIndex = listindex;
+			foreach (DataGridViewRow row in MCdataView.Rows)
+			{
+				if (row.Cells[1].Value != null)
+				{
+					string cmdstr = row.Cells[1].Value.ToString();
+					int index = CmdList.FindIndex(M => M.cmdstring == cmdstr || M.cmdstring_en == cmdstr);
+					if (index >= 0)
+					{
+						row.Cells[1].Value = this.languages == 0 ? CmdList[index].cmdstring : CmdList[index].cmdstring_en;
+					}
+				}
+			}
+			chart1.Series[oldseries1].Name = series1;
+			chart1.Series[oldseries2].Name = series2;
+			this.com_status_Control = this.comstatus;
+			this.Write_keyValue("languages", this.languages.ToString());
+		}
+
+		private void ApplyText(Control parent, ComponentResourceManager resources)
+		{
+			foreach (Control control in parent.Controls)
+			{
+				resources.ApplyResources(control, control.Name);
+				this.ApplyText(control, resources);
 			}
 		}
 	}
