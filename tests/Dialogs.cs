@@ -7,8 +7,8 @@ using System.Windows.Forms;
 internal static class Dialogs
 {
     // Runs action while a timer closes each modal form it opens on this thread; returns their texts
-    // (for Mono's MessageBox form, the message), in order.
-    public static List<string> Close(Action action)
+    // (for Mono's MessageBox form, the message), in order. Other forms go to answer instead, when given.
+    public static List<string> Close(Action action, Action<Form> answer = null)
     {
         var texts = new List<string>();
         var seen = Application.OpenForms.Cast<Form>().ToList();
@@ -19,8 +19,9 @@ internal static class Dialogs
                 foreach (var f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !f.InvokeRequired && !seen.Contains(f)).ToList())
                 {
                     seen.Add(f);
-                    texts.Add(f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) as string ?? f.Text);
-                    f.Close();
+                    var text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) as string;
+                    texts.Add(text ?? f.Text);
+                    if (text == null && answer != null) answer(f); else f.Close();
                 }
             };
             timer.Start();

@@ -368,7 +368,8 @@ namespace STEP
             this.dataGridSetting.Location = new System.Drawing.Point(172, 6);
             this.dataGridSetting.Size = new System.Drawing.Size(796, 430);
             this.dataGridSetting.CellEnter += new System.Windows.Forms.DataGridViewCellEventHandler(this.dataGridSetting_CellEnter);
-            this.dataGridSetting.CellValidated += new System.Windows.Forms.DataGridViewCellEventHandler(this.dataGridSetting_CellValidated);
+            // Mono raises CellValidated before it stores the typed text, so the check runs once the edit ends.
+            this.dataGridSetting.CellEndEdit += new System.Windows.Forms.DataGridViewCellEventHandler(this.dataGridSetting_CellValidated);
             this.dataGridSetting.EditingControlShowing += new System.Windows.Forms.DataGridViewEditingControlShowingEventHandler(this.dataGridSetting_EditingControlShowing);
 
             resources.ApplyResources(this.ParaAddr, "ParaAddr");
