@@ -205,11 +205,13 @@ public class StepTests : IClassFixture<Drive>, IDisposable
         Assert.True(Green("pictureBox16"));
         Assert.All(new[] { 100, 101, 102, 103, 110, 111, 112, 113, 298, 299, 400, 406, 420, 423, 430 }, a => Assert.True(Sent(mark, $"unit 1 fn 3 addr {a} ")));
         Assert.Equal("0", C<DataGridView>("dataGridSetting")[3, 1].Value);
+        C<ComboBox>("comboBox16").SelectedIndex = 1;
+        Assert.DoesNotContain(drive.Lines(mark), l => !l.Contains(" fn 3 "));
         C<Button>("DisConnectButton").PerformClick();
-        Assert.Equal("设备未连接", C<Label>("label73").Text);
+        Assert.Equal("Disconnected", C<Label>("label73").Text);
         Assert.False(Green("pictureBox16"));
         C<ComboBox>("SerialportNO").Text = "";
-        Assert.Equal(new[] { "请选择有效端口！" }, Click("ConnectButton"));
+        Assert.Equal(new[] { "Please select a valid port!" }, Click("ConnectButton"));
     }
 
     List<string> Search(Drive d)

@@ -50,6 +50,7 @@ namespace STEP
         private int Dispindex1, Dispindex2;
         private StepDeviceInfo Deviceinfo;
         private byte Deviceaddr;
+        private bool console_update;
         public Form1()
         {
             InitializeComponent();
@@ -1040,7 +1041,8 @@ namespace STEP
         private void input_SelectedIndexChanged(object sender, EventArgs e)
         {
             ComboBox temp = (ComboBox)sender;
-            if (comstatus && temp.SelectedIndex >= 0)
+            // Only a choice made on the combo is written, not a value the program shows in it.
+            if (comstatus && !console_update && temp.SelectedIndex >= 0)
             {
                 WriteTagRegister(temp, temp.SelectedIndex);
             }

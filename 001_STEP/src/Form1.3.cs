@@ -726,6 +726,7 @@ namespace STEP
         /// </summary>
         void UpdateMData(int disptype, bool all)
         {
+            console_update = true;
             foreach (MBTable M in MBList)
             {
                 if ((all || M.Disptype == disptype) && M.console != null)
@@ -753,6 +754,7 @@ namespace STEP
                     }
                 }
             }
+            console_update = false;
         }
 
         private void timer_Tick(object sender, EventArgs e)

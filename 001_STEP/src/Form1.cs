@@ -1181,6 +1181,7 @@ namespace STEP
 		private void language_Items(string column, ListControl box, System.Collections.IList items)
 		{
 			int index = box.SelectedIndex;
+			this.console_update = true;
 			items.Clear();
 			foreach (string item in this.select_device_col(column))
 			{
@@ -1190,6 +1191,7 @@ namespace STEP
 			{
 				box.SelectedIndex = index;
 			}
+			this.console_update = false;
 		}
 
 		private void language_Items(string column, DataGridViewComboBoxColumn[] columns)
