@@ -1205,19 +1205,19 @@ namespace STEP
 
 		private void lan_china()
 		{
-			this.lan_set("zh-CN", "", "Real-time data 1", "实时数据1", "Real-time data 2", "实时数据2");
+			this.lan_set("zh-CN", "", "实时数据1", "实时数据2");
 		}
 
 		private void lan_en()
 		{
-			this.lan_set("en", "_en", "实时数据1", "Real-time data 1", "实时数据2", "Real-time data 2");
+			this.lan_set("en", "_en", "Real-time data 1", "Real-time data 2");
 		}
 
 		/// <summary>
 		/// Switches every text of the window to the culture's resources and the device lists to the
 		/// columns ending in suffix, then keeps the choice in the settings.
 		/// </summary>
-		private void lan_set(string culture, string suffix, string oldseries1, string series1, string oldseries2, string series2)
+		private void lan_set(string culture, string suffix, string series1, string series2)
 		{
 			Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(culture);
 			ComponentResourceManager resources = new ComponentResourceManager(typeof(Form1));
@@ -1256,8 +1256,8 @@ namespace STEP
 					}
 				}
 			}
-			chart1.Series[oldseries1].Name = series1;
-			chart1.Series[oldseries2].Name = series2;
+			chart1.Series[0].Name = series1;
+			chart1.Series[1].Name = series2;
 			this.com_status_Control = this.comstatus;
 			this.Write_keyValue("languages", this.languages.ToString());
 		}
