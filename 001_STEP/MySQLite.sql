@@ -31,7 +31,7 @@ create table "SM-110"(addr text, console text, length text, valueindex text, min
 insert into "SM-110" values
 (100, 'comboBox2', 1, 0, 0, 2, 0, 0, 0, '控制模式', 'Control mode',
     '0 脉冲控制，1 通信控制，2 多段控制', '0 pulse, 1 Modbus, 2 multi-segment program', 'P1基本参数', 'P1 Basic'),
-(101, '', 2, 1, 200, 51200, 0, 4000, 0, '每转脉冲数', 'Pulses per rev',
+(101, '', 1, 1, 200, 51200, 0, 4000, 0, '每转脉冲数', 'Pulses per rev',
     '电机转一圈所需的脉冲数', 'Pulses for one motor revolution', 'P1基本参数', 'P1 Basic'),
 (102, '', 1, 2, 100, 5000, 0, 1000, 0, '运行电流(mA)', 'Run current (mA)',
     '电机运行时的相电流', 'Phase current while the motor runs', 'P1基本参数', 'P1 Basic'),

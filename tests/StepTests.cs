@@ -204,7 +204,7 @@ public class StepTests : IClassFixture<Drive>, IDisposable
         Assert.Equal("设备已连接", C<Label>("label73").Text);
         Assert.True(Green("pictureBox16"));
         Assert.All(new[] { 100, 101, 102, 103, 110, 111, 112, 113, 298, 299, 400, 406, 420, 423, 430 }, a => Assert.True(Sent(mark, $"unit 1 fn 3 addr {a} ")));
-        Assert.Equal("0", C<DataGridView>("dataGridSetting")[3, 1].Value);
+        Assert.Equal("0", C<DataGridView>("dataGridSetting")[3, 3].Value);
         C<ComboBox>("comboBox16").SelectedIndex = 1;
         Assert.DoesNotContain(drive.Lines(mark), l => !l.Contains(" fn 3 "));
         C<Button>("DisConnectButton").PerformClick();
@@ -317,6 +317,22 @@ public class StepTests : IClassFixture<Drive>, IDisposable
         Assert.Single(drive.Lines(mark), l => !l.Contains(" fn 3 "));
         Assert.Equal("115200", g[3, 1].Value);
         Assert.Equal(Color.White, g[4, 1].Style.BackColor);
+    }
+
+    [Fact]
+    public void Parameter_Write_Keeps_The_Next_Parameter_On_The_Drive()
+    {
+        Connect();
+        C<TabControl>("TabPage").SelectedIndex = 1;
+        C<ListBox>("listBox1").SelectedIndex = 0;
+        var g = C<DataGridView>("dataGridSetting");
+        Edit(2, "4000");
+        Click("buttonWrite");
+        Edit(1, "1600");
+        int mark = Mark;
+        Assert.Empty(Click("buttonWrite"));
+        Assert.True(Sent(mark, "unit 1 fn 6 addr 101 values 1600"));
+        Assert.Equal(new[] { "1600", "4000" }, new[] { g[3, 1].Value, g[3, 2].Value });
     }
 
     [Fact]
