@@ -268,6 +268,8 @@ public class StepTests : IClassFixture<Drive>, IDisposable
     public void Axis_Button_Reads_From_Its_Unit()
     {
         C<ComboBox>("DeviceID").SelectedIndex = 1;
+        C<ComboBox>("DeviceID").SelectedIndex = 0;
+        C<ComboBox>("DeviceID").SelectedIndex = 1;
         int mark = Mark;
         Connect();
         Assert.True(Sent(mark, "unit 2 fn 3 addr 100: silent"));
@@ -387,6 +389,8 @@ public class StepTests : IClassFixture<Drive>, IDisposable
         C<ComboBox>("comboBox2").SelectedIndex = 2;
         C<ComboBox>("comboBox17").SelectedIndex = 3;
         Assert.Equal(new[] { 1, 2, 3, 7, 8, 6, 9, 6 }.Select(v => "addr 323 values " + v).Concat(new[] { "addr 100 values 2", "addr 112 values 3" }), Writes(mark, 10));
+        C<Button>("DisConnectButton").PerformClick();
+        Assert.Equal(new[] { "命令发送失败，请重新连接" }, Dialogs.Close(() => Raise(C<Button>("buttonJogP"), "OnMouseUp", left)));
     }
 
     [Fact]
@@ -417,6 +421,9 @@ public class StepTests : IClassFixture<Drive>, IDisposable
         pick(0, "insertcopy");
         Assert.Equal(new[] { "0 延时 200  ", "0 速度 42  ", "0 延时 200  ", "0 段落结束   ", "    " }, Rows(5));
         Assert.Equal(64, Grid.Rows.Count);
+        Clipboard.SetText("4\t0\t速度\r\n5\t0\t延时\r\n");
+        pick(4, "past");
+        Assert.Equal(new[] { "1 速度 0  ", "1 延时 0  " }, Rows(6).Skip(4));
         C<TextBox>("textBox39").Text = "5";
         Assert.Equal(5, Grid.SelectedRows.Cast<DataGridViewRow>().Single().Index);
     }
@@ -429,7 +436,7 @@ public class StepTests : IClassFixture<Drive>, IDisposable
         int mark = Mark;
         Assert.Equal(new[] { "多段数据写入成功！" }, Click("buttonCheck"));
         Assert.True(Sent(mark, "unit 1 fn 16 addr 1024 values 1 34464 1 2 65236 3 2 4 1000 5 500 6 2 773 7 1"));
-        Assert.True(Sent(mark, "unit 1 fn 16 addr 1040 values 10 8 9 0 "));
+        Assert.True(Until(() => drive.Lines(mark).Contains("unit 1 fn 16 addr 1040 values 10 8 9 0")));
         Assert.Equal(new[] { "addr 323 values 14", "addr 323 values 15" }, Writes(mark, 2));
         Grid.Rows.Clear();
         Assert.Equal(new[] { "多段数据读取成功！" }, Click("button14"));
@@ -441,6 +448,12 @@ public class StepTests : IClassFixture<Drive>, IDisposable
         Grid.Rows.Clear();
         Assert.Equal(new[] { "打开文件", "数据导入完成！" }, Click("button31", Type(file)));
         Assert.Equal(program, Rows(10));
+        var m = new STEP_Modbus_LIB.STEP_Modbus();
+        m.CommConect("ModbusRTU", null, drive.Port, 19200);
+        m.WriteSingleRegister(1, 1041, 99);
+        m.CommDisconnect();
+        Assert.Equal(new[] { "多段数据读取成功！" }, Click("button14"));
+        Assert.Equal(program.Take(7).Concat(new[] { "    " }), Rows(8));
     }
 
     [Fact]

@@ -65,7 +65,7 @@ namespace STEP
                 string path2 = startPath + "/ICON.ico";
 
                 FileStream fStream1 = new FileStream(path1, FileMode.Open, FileAccess.Read);
-                Image I1 = Image.FromStream(fStream1);
+                Image I1 = new Bitmap(Image.FromStream(fStream1));
                 LOGOBox.Image = I1;
                 fStream1.Close();
 
@@ -564,6 +564,7 @@ namespace STEP
                 case "1":
                     axis_one = true;
                     panel1.Visible = false;
+                    radioButton1.Checked = false;
                     CurrentDeviceAddr_Set(1);
                     break;
                 case "2":
@@ -845,7 +846,7 @@ namespace STEP
         {
             Button temp1 = (Button)sender;
             // Each action button's Tag holds the command value written to the function register
-            // FuncAddr (323). A write failure is only logged to the console.
+            // FuncAddr (323). A write failure is logged to the console and shown.
             ushort temp2 = Convert.ToUInt16(temp1.Tag);
             try
             {
@@ -854,6 +855,14 @@ namespace STEP
             catch (Exception err)
             {
                 Console.WriteLine(System.DateTime.Now.ToString() + " " + err.Message);
+                if (languages == 0)
+                {
+                    MessageBox.Show("命令发送失败，请重新连接");
+                }
+                else
+                {
+                    MessageBox.Show("Command failed to send, please reconnect");
+                }
             }
         }
 

@@ -370,7 +370,7 @@ namespace STEP
         /// </summary>
         private void dataGridSetting_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
         {
-            if (dataGridSetting.CurrentCell.ColumnIndex == 3)
+            if (dataGridSetting.CurrentCell.ColumnIndex == 4)
             {
                 //先清除再添加
                 e.Control.KeyPress -= new KeyPressEventHandler(numinput);
@@ -446,7 +446,16 @@ namespace STEP
             }
             catch (Exception err)
             {
+                // The drive may still be jogging, so the user is told.
                 System.Console.WriteLine(DateTime.Now.ToString() + " " + err.Message);
+                if (languages == 0)
+                {
+                    MessageBox.Show("命令发送失败，请重新连接");
+                }
+                else
+                {
+                    MessageBox.Show("Command failed to send, please reconnect");
+                }
             }
         }
         private void comboBox15_SelectedIndexChanged(object sender, EventArgs e)

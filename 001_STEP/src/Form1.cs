@@ -71,7 +71,7 @@ namespace STEP
 			int segmentEnd = 0;
 			// Each step is one command word followed by zero to two parameter words, so position
 			// advances by a different amount per step. Decoding stops at 512 words, at a full
-			// grid, or at a zero command word.
+			// grid, or at a zero or unknown command word.
 			for (; position < 512 && rowIndex < Multimaxcount; rowIndex++)
 			{
 				string param3 = null;
@@ -84,7 +84,8 @@ namespace STEP
 					break;
 				}
 				int index = CmdList.FindIndex(M => M.code == cmd);
-				Form1.CmdTable cmdTable = CmdList[index];
+				// An unknown command word gets an empty entry, so the null check below ends the decoding.
+				Form1.CmdTable cmdTable = index >= 0 ? CmdList[index] : new Form1.CmdTable { kind = "" };
 				// The kind string holds dot-separated layout codes. Field 0 is used here for
 				// decoding, field 1 in MCdataUpdate for the cell layout, and field 2 in
 				// buttonCheck_Click for encoding.
@@ -405,8 +406,9 @@ namespace STEP
 				{
 					return;
 				}
-				// Trim removes a trailing newline, so it does not become an extra empty line.
-				string[] array = text.Trim().Split(new char[]
+				// Trim removes a trailing newline, so it does not become an extra empty line; carriage
+				// returns of CRLF line ends are dropped.
+				string[] array = text.Trim().Replace("\r", "").Split(new char[]
 				{
 					'\n'
 				});
@@ -754,6 +756,7 @@ namespace STEP
 				{
 					length = 16;
 				}
+				Array.Resize(ref buffer, length);
 				Array.Copy(MultiControlData, offset, buffer, 0, length);
 				try
 				{
