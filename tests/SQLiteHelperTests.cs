@@ -54,6 +54,12 @@ public class SQLiteHelperTests : IDisposable
     {
         Assert.True(db.Table_Column_Add("t", "note"));
         Assert.False(db.Table_Column_Add("t", "note"));
+        Assert.False(db.Table_Delete_Columns("t", "nope"));
+        // An open reader makes the drop fail part way: shown, rolled back, and the delete works once it is closed.
+        var reader = db.GetCommand("select * from t").ExecuteReader();
+        reader.Read();
+        Assert.Single(Dialogs.Close(() => Assert.False(db.Table_Delete_Columns("t", "name"))));
+        reader.Close();
         Assert.True(db.Table_Delete_Columns("t", "name"));
         Assert.Equal(new List<string> { "id", "tags", "note" }, db.Query_Table_Columns("t"));
         Assert.Equal(2, db.Query_Column_Index("t", "note"));

@@ -23,7 +23,8 @@ namespace SQLiteHelper
                 //打开连接  
                 this.dbConnection.Open();  
             }
-            catch { }
+            catch (Exception ex)
+            { Error_MB("SQliteHelper", ex.ToString()); }
         }
 
         public void CloseConnection()//关闭所有打开的连接。
@@ -353,7 +354,7 @@ namespace SQLiteHelper
                 List<string> mylist = Query_Table_Columns(tablename);
                 for (int i = 0; i < mylist.Count; i++)
                 {
-                    if (mylist[i] == colname)
+                    if (string.Equals(mylist[i], colname, StringComparison.OrdinalIgnoreCase))
                     { num = i; break; }
                 }
             }
@@ -470,7 +471,7 @@ namespace SQLiteHelper
             List<string> GargageNumberlist = Query_Table_Columns(tablename);//返回数据表字段名list;
             for (int i = 0; i < GargageNumberlist.Count; i++)//查询是否有相同命名
             {
-                if (column == GargageNumberlist[i])
+                if (string.Equals(column, GargageNumberlist[i], StringComparison.OrdinalIgnoreCase))//字段名不区分大小写，与SQLite一致
                 { flag = true; }
             }
             return flag;
@@ -563,8 +564,8 @@ namespace SQLiteHelper
                     string[] strold = Query_Row_Column_Value(tablename, keyname, keyvalue, colname);
                     // Only the first matching row's old value is prefixed to the new one, but the
                     // update below writes the result to every row that matches keyvalue. If no row
-                    // matches, strold is empty and indexing throws, which returns false without
-                    // showing a message, because this catch does not call Error_MB.
+                    // matches, strold is empty and indexing throws, which shows the error and
+                    // returns false.
                     value = strold[0] + value;
                 }
 
@@ -580,7 +581,11 @@ namespace SQLiteHelper
 
                 return false;
             }
-            catch { return false; }
+            catch (Exception ex)
+            {
+                Error_MB("Table_Add_Cell_Value", ex.ToString());
+                return false;
+            }
         }
 
         public bool Table_Delect_Cell_Value(string tablename, string keyname, string keyvalue, string colname, string value, params char[] separator)//根据某一列查询并把一行中一个单元格内满足值的数据删除
@@ -713,10 +718,11 @@ namespace SQLiteHelper
         
         public bool Table_Delete_Columns(string tablename,string colname)//删除一个字段
         {
-            // flag starts as true, so the method reports success even when colname is not a
-            // column, in which case the table is still rebuilt with every column.
+            // A colname that is not a column returns false before the table is rebuilt.
             bool flag = true;
             List<string> listtable = Query_Table_Columns(tablename);//取出表字段名列表并准备更改
+            if (!listtable.Contains(colname))//没有这个字段
+                return false;
             List<string> listnew = new List<string>();//收集想要保留的字段名
             for (int i = 0; i < listtable.Count; i++)
             {
@@ -766,12 +772,14 @@ namespace SQLiteHelper
             #region 执行删除字段名
 
             //删除
+            SQLiteTransaction tran = null;
             try
             {
                 // The order matters: the data is copied out before the drop, and the temp table is
-                // dropped only after the rows are copied back in. Each statement commits on its
-                // own because no transaction is opened, so a failure part way through can leave
-                // the original table dropped while the rows remain in temp_table.
+                // dropped only after the rows are copied back in. All of it runs in one
+                // transaction, so a failure part way through is rolled back and leaves the
+                // original table as it was.
+                tran = dbConnection.BeginTransaction();
                 CreatTempTableCmd.ExecuteNonQuery();
                 toTempCmd.ExecuteNonQuery();
                 tabledeleteCmd.ExecuteNonQuery();
@@ -785,8 +793,15 @@ namespace SQLiteHelper
 
                 naemnewCmd.ExecuteNonQuery();
                 droptemptableCmd.ExecuteNonQuery();
+                tran.Commit();
             }
-            catch { flag = false; }
+            catch (Exception ex)
+            {
+                if (tran != null)
+                { tran.Rollback(); }
+                Error_MB("Table_Delete_Columns", ex.ToString());
+                flag = false;
+            }
 
             #endregion
             return flag;
