@@ -93,7 +93,7 @@ public class StepTests : IClassFixture<Drive>, IDisposable
     {
         form?.Dispose();
         Thread.CurrentThread.CurrentUICulture = new CultureInfo("zh-CN");
-        Environment.CurrentDirectory = Drive.Root + "001_STEP/bin/Debug/net48";
+        Environment.CurrentDirectory = Drive.Root + "STEP/bin/Debug/net48";
         form = new Form1();
         form.Show();
     }
