@@ -10,7 +10,7 @@ using System.Windows.Forms;
 
 namespace STEP
 {
-	public partial class Form1 : global::System.Windows.Forms.Form
+	public partial class Form1 : Form
 	{
 		/// <summary>
 		/// Builds a grid of exactly Multimaxcount rows. With read 0 it only prepares blank rows and
@@ -365,9 +365,9 @@ namespace STEP
 		{
 			try
 			{
-				int num = dgv.SelectedRows.Count;
-				int num2 = 0;
-				while (num2 < num)
+				int selected = dgv.SelectedRows.Count;
+				int i = 0;
+				while (i < selected)
 				{
 					// The index is always 0 because each removal shrinks SelectedRows; the loop
 					// runs once for each row that was selected at the start.
@@ -375,14 +375,14 @@ namespace STEP
 					{
 						dgv.Rows.RemoveAt(dgv.SelectedRows[0].Index);
 					}
-					num2++;
+					i++;
 				}
-				dgv.Rows.Add(num2);
-				num2 = 0;
-				while (num2 < dgv.Rows.Count)
+				dgv.Rows.Add(i);
+				i = 0;
+				while (i < dgv.Rows.Count)
 				{
-					dgv.Rows[num2].HeaderCell.Value = num2.ToString();
-					num2++;
+					dgv.Rows[i].HeaderCell.Value = i.ToString();
+					i++;
 				}
 			}
 			catch (Exception e)
@@ -408,22 +408,22 @@ namespace STEP
 				}
 				// Trim removes a trailing newline, so it does not become an extra empty line; carriage
 				// returns of CRLF line ends are dropped.
-				string[] array = text.Trim().Replace("\r", "").Split(new char[]
+				string[] lines = text.Trim().Replace("\r", "").Split(new char[]
 				{
 					'\n'
 				});
-				int num = array.Length;
+				int lineCount = lines.Length;
 				int rowIndex = dgv.SelectedCells[0].RowIndex;
 				int columnIndex = dgv.SelectedCells[0].ColumnIndex;
-				for (int i = 0; i < num; i++)
+				for (int i = 0; i < lineCount; i++)
 				{
-					string[] array2 = array[i].Split(new char[]
+					string[] cells = lines[i].Split(new char[]
 					{
 						'\t'
 					});
-					for (int j = 0; j < array2.Length - 1; j++)
+					for (int j = 0; j < cells.Length - 1; j++)
 					{
-						dgv.Rows[rowIndex + i].Cells[columnIndex + j].Value = array2[j + 1];
+						dgv.Rows[rowIndex + i].Cells[columnIndex + j].Value = cells[j + 1];
 					}
 					dgv.Rows[rowIndex + i].Selected = true;
 				}
@@ -442,8 +442,8 @@ namespace STEP
 		{
 			try
 			{
-				int num = dgv.SelectedCells[0].RowIndex;
-				dgv.Rows.Insert(num, new object[0]);
+				int rowIndex = dgv.SelectedCells[0].RowIndex;
+				dgv.Rows.Insert(rowIndex, new object[0]);
 				while (dgv.Rows.Count > this.Multimaxcount)
 				{
 					dgv.Rows.RemoveAt(this.Multimaxcount);
@@ -467,22 +467,22 @@ namespace STEP
 		{
 			try
 			{
-				int num = dgv.SelectedCells[0].RowIndex;
+				int rowIndex = dgv.SelectedCells[0].RowIndex;
 				string text = Clipboard.GetText();
 				if (string.IsNullOrEmpty(text))
 				{
 					return;
 				}
-				string[] array = text.Trim().Split(new char[]
+				string[] lines = text.Trim().Split(new char[]
 				{
 					'\n'
 				});
-				for (int i = array.Length; i > 0; i--)
+				for (int i = lines.Length; i > 0; i--)
 				{
 					this.dgvInsert(dgv);
 				}
 				// Selecting the original row makes dgvPaste start there.
-				dgv.Rows[num].Selected = true;
+				dgv.Rows[rowIndex].Selected = true;
 				this.dgvPaste(dgv);
 				while (dgv.Rows.Count > this.Multimaxcount)
 				{
@@ -764,8 +764,7 @@ namespace STEP
 				}
 				catch (Exception ex)
 				{
-					DateTime now = DateTime.Now;
-					Console.WriteLine(now.ToString() + " " + ex.Message);
+					Console.WriteLine(DateTime.Now.ToString() + " " + ex.Message);
 					this.ModbusErr = true;
 				}
 				offset += length;
@@ -873,18 +872,18 @@ namespace STEP
 						// The first pattern matches a first character outside the 0x00-0xFF range,
 						// such as Chinese text; the second matches a Latin letter. Together they
 						// tell which language a command name is written in.
-						Regex regex = new Regex("^[^\0-\u00ff]");
-						Regex regex2 = new Regex("^[a-zA-Z]");
-						string[] array = text.Trim().Split(new char[]
+						Regex nonLatinStart = new Regex("^[^\0-\u00ff]");
+						Regex latinStart = new Regex("^[a-zA-Z]");
+						string[] lines = text.Trim().Split(new char[]
 						{
 							'\n'
 						});
 						// The two lists are parallel: the same index names the same command in
 						// each language, which is what the conversion relies on.
-						string[] array2 = this.select_device_col("view");
-						string[] array3 = this.select_device_col("view_en");
-						int num = array.Length;
-						if (num < 1 || num > 60)
+						string[] viewNames = this.select_device_col("view");
+						string[] viewNamesEn = this.select_device_col("view_en");
+						int lineCount = lines.Length;
+						if (lineCount < 1 || lineCount > 60)
 						{
 							Cursor.Current = Cursors.Default;
 							if (this.languages == 0)
@@ -901,48 +900,45 @@ namespace STEP
 						// Rebuilds a blank grid of Multimaxcount rows before the lines are written
 						// in.
 						this.LoadMCData(0);
-						int num2 = 0;
-						int num3 = 0;
-						int num4 = 0;
-						string[] array4 = this.addMuiltFunStr();
-						num4 = 0;
-						while (num4 < num)
+						int lineIndex = 0;
+						string[] commandNames = this.addMuiltFunStr();
+						while (lineIndex < lineCount)
 						{
-							string[] array5 = array[num4].Split(new char[]
+							string[] fields = lines[lineIndex].Split(new char[]
 							{
 								'\t'
 							});
-							int num5 = 0;
+							int nameIndex = 0;
 							if (this.languages == 0)
 							{
-								if (regex2.IsMatch(array5[1]))
+								if (latinStart.IsMatch(fields[1]))
 								{
-									num5 = 0;
-									while (num5 < array3.Length)
+									nameIndex = 0;
+									while (nameIndex < viewNamesEn.Length)
 									{
-										if (array3[num5] == array5[1])
+										if (viewNamesEn[nameIndex] == fields[1])
 										{
-											array5[1] = array2[num5];
+											fields[1] = viewNames[nameIndex];
 											break;
 										}
-										num5++;
+										nameIndex++;
 									}
 								}
 							}
-							else if (this.languages == 1 && regex.IsMatch(array5[1]))
+							else if (this.languages == 1 && nonLatinStart.IsMatch(fields[1]))
 							{
-								num5 = 0;
-								while (num5 < array2.Length)
+								nameIndex = 0;
+								while (nameIndex < viewNames.Length)
 								{
-									if (array2[num5] == array5[1])
+									if (viewNames[nameIndex] == fields[1])
 									{
-										array5[1] = array3[num5];
+										fields[1] = viewNamesEn[nameIndex];
 										break;
 									}
-									num5++;
+									nameIndex++;
 								}
 							}
-							if (array5.Length < 1 || array5.Length > 6)
+							if (fields.Length < 1 || fields.Length > 6)
 							{
 								Cursor.Current = Cursors.Default;
 								if (this.languages == 0)
@@ -955,17 +951,16 @@ namespace STEP
 								}
 								return;
 							}
-							int num6 = 0;
-							string[] array6 = array4;
-							for (int i = 0; i < array6.Length; i++)
+							int known = 0;
+							for (int i = 0; i < commandNames.Length; i++)
 							{
-								if (array5[1] == array6[i])
+								if (fields[1] == commandNames[i])
 								{
-									num6 = 1;
+									known = 1;
 									break;
 								}
 							}
-							if (num6 == 0)
+							if (known == 0)
 							{
 								Cursor.Current = Cursors.Default;
 								if (this.languages == 0)
@@ -978,18 +973,18 @@ namespace STEP
 								}
 								return;
 							}
-							for (int j = 0; j < array5.Length; j++)
+							for (int j = 0; j < fields.Length; j++)
 							{
-								if (array5[j] == null)
+								if (fields[j] == null)
 								{
-									MCdataView.Rows[num2 + num4].Cells[num3 + j].Value = "";
+									MCdataView.Rows[lineIndex].Cells[j].Value = "";
 								}
 								else
 								{
-									MCdataView.Rows[num2 + num4].Cells[num3 + j].Value = array5[j];
+									MCdataView.Rows[lineIndex].Cells[j].Value = fields[j];
 								}
 							}
-							num4++;
+							lineIndex++;
 						}
 						this.MCdataUpdate();
 						Cursor.Current = Cursors.Default;
@@ -1038,29 +1033,29 @@ namespace STEP
 			saveDialog.RestoreDirectory = true;
 			if (saveDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
 			{
-				string text = saveDialog.FileName.ToString();
-				FileStream fileStream = new FileStream(text, FileMode.Create);
+				string fileName = saveDialog.FileName;
+				FileStream fileStream = new FileStream(fileName, FileMode.Create);
 				StreamWriter streamWriter = new StreamWriter(fileStream, Encoding.GetEncoding("gb2312"));
 				for (int i = 0; i < this.Multimaxcount; i++)
 				{
-					string text2 = null;
+					string line = null;
 					for (int j = 0; j < 5; j++)
 					{
 						if (MCdataView.Rows[i].Cells[j].Value == null)
 						{
-							text2 = text2 + '\t';
+							line = line + '\t';
 						}
 						else
 						{
-							text2 = text2 + MCdataView.Rows[i].Cells[j].Value.ToString() + '\t';
+							line = line + MCdataView.Rows[i].Cells[j].Value.ToString() + '\t';
 						}
 					}
 					if (MCdataView.Rows[i].Cells[5].Value != null)
 					{
-						text2 += MCdataView.Rows[i].Cells[5].Value.ToString();
+						line += MCdataView.Rows[i].Cells[5].Value.ToString();
 					}
-					text2 = text2 + '\n';
-					streamWriter.Write(text2);
+					line = line + '\n';
+					streamWriter.Write(line);
 				}
 				streamWriter.Flush();
 				streamWriter.Close();
@@ -1131,10 +1126,10 @@ namespace STEP
 			string[] allKeys = configuration.AppSettings.Settings.AllKeys;
 			for (int i = 0; i < allKeys.Length; i++)
 			{
-				string text = allKeys[i];
-				if (text == keyName)
+				string key = allKeys[i];
+				if (key == keyName)
 				{
-					configuration.AppSettings.Settings.Remove(text);
+					configuration.AppSettings.Settings.Remove(key);
 				}
 			}
 			configuration.AppSettings.Settings.Add(keyName, keyValue);
@@ -1150,12 +1145,11 @@ namespace STEP
 			if (item != null)
 			{
 				resources.ApplyResources(item, item.Name);
-				ToolStripMenuItem toolStripMenuItem = item;
-				if (toolStripMenuItem.DropDownItems.Count > 0)
+				if (item.DropDownItems.Count > 0)
 				{
-					foreach (ToolStripMenuItem item2 in toolStripMenuItem.DropDownItems)
+					foreach (ToolStripMenuItem subItem in item.DropDownItems)
 					{
-						this.Loading(item2, resources);
+						this.Loading(subItem, resources);
 					}
 				}
 			}
