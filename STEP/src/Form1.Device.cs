@@ -60,7 +60,7 @@ namespace STEP
             SetCmdTable();
             try
             {
-                string startPath = System.Windows.Forms.Application.StartupPath.ToString();
+                string startPath = System.Windows.Forms.Application.StartupPath;
                 string path1 = startPath + "/LOGO.png";
                 string path2 = startPath + "/ICON.ico";
 
@@ -73,8 +73,8 @@ namespace STEP
             }
             catch { };
 
-            System.Reflection.Assembly ss = System.Reflection.Assembly.GetExecutingAssembly();
-            System.Diagnostics.FileVersionInfo fvi = System.Diagnostics.FileVersionInfo.GetVersionInfo(ss.Location);
+            System.Reflection.Assembly assembly = System.Reflection.Assembly.GetExecutingAssembly();
+            System.Diagnostics.FileVersionInfo fvi = System.Diagnostics.FileVersionInfo.GetVersionInfo(assembly.Location);
             string version = fvi.FileVersion;
             this.Text = ((AssemblyTitleAttribute)System.Attribute.GetCustomAttribute(Assembly.GetExecutingAssembly(), typeof(AssemblyTitleAttribute), false)).Title + " v" + version;
             CheckAvailablePorts(false);
@@ -182,15 +182,14 @@ namespace STEP
             try
             {
                 Deviceinfo.CurrentDeviceAddr = addrstart;
-                ushort[] temo = new ushort[1];
                 // A device counts as found only when register 298 echoes its own address and
                 // register 150 holds the selected model code. A read error at one address is
                 // logged, and the search moves on to the next address.
-                temo = ModbusCom.ReadHoldingRegisters(addrstart, 298, 1);
-                if (temo[0] == (ushort)addrstart)
+                ushort[] regs = ModbusCom.ReadHoldingRegisters(addrstart, 298, 1);
+                if (regs[0] == addrstart)
                 {
-                    temo = ModbusCom.ReadHoldingRegisters(addrstart, 150, 1);
-                    if (temo[0] == Deviceinfo.CurrentDeviceCode)
+                    regs = ModbusCom.ReadHoldingRegisters(addrstart, 150, 1);
+                    if (regs[0] == Deviceinfo.CurrentDeviceCode)
                     {
                         Console.WriteLine("Find Device at" + addrstart.ToString());
                         Deviceaddr = addrstart;
@@ -844,13 +843,13 @@ namespace STEP
 
         private void ACT_Click(object sender, EventArgs e)
         {
-            Button temp1 = (Button)sender;
+            Button button = (Button)sender;
             // Each action button's Tag holds the command value written to the function register
             // FuncAddr (323). A write failure is logged to the console and shown.
-            ushort temp2 = Convert.ToUInt16(temp1.Tag);
+            ushort data = Convert.ToUInt16(button.Tag);
             try
             {
-                WriteSingleModbusData(FuncAddr, temp2);
+                WriteSingleModbusData(FuncAddr, data);
             }
             catch (Exception err)
             {
@@ -878,9 +877,8 @@ namespace STEP
 
         private string[] select_device_col(string colname)
         {
-            string str1 = helper.Query_Row_Column_Value("device", "user_version", DeviceID.Text, colname)[0];
-            string[] str2 = str1.Split(',');
-            return str2;
+            string list = helper.Query_Row_Column_Value("device", "user_version", DeviceID.Text, colname)[0];
+            return list.Split(',');
         }
 
         private bool bolmul_mon(string mul_mon)
@@ -935,8 +933,7 @@ namespace STEP
                     else
                     {
                         string[] con_cell = console.Split(',');
-                        object[] cons = new object[0];
-                        List<object> consol = cons.ToList();
+                        List<object> consol = new List<object>();
                         bool multi=false;
                         for (int j = 0; j < con_cell.Length; j++)
                         {
@@ -979,7 +976,7 @@ namespace STEP
                         // The order of cons follows the order of names in the console cell after
                         // filtering, so a position in cons does not always match a position in
                         // that cell.
-                        cons = consol.ToArray();
+                        object[] cons = consol.ToArray();
                         MBList.Add(new MBTable { console = cons, addr = Convert.ToUInt16(address), length = Convert.ToUInt16(length), valueindex = Convert.ToUInt16(valueindex), Disptype = Convert.ToInt32(disptype), Default = Convert.ToInt64(defaultVal), Min = Convert.ToInt64(min), Max = Convert.ToInt64(max), sign = Convert.ToInt32(sign) });
                     }
                 }

@@ -53,7 +53,6 @@ namespace STEP
             {
                 if (c is GroupBox)//组控件
                 {
-                    GroupBox grp = (GroupBox)c;
                     foreach (Control c1 in c.Controls)
                     {
                         if (c1.Name == str)
@@ -208,7 +207,6 @@ namespace STEP
         /// </summary>
         public void DTConvert(DataGridView dataview, string[,] Arrays)
         {
-            int row = Arrays.GetLength(0); //行
             int col = dataview.ColumnCount; //列
             dataview.Rows.Add(1);
             int k = dataview.Rows.Count - 1;
@@ -436,12 +434,10 @@ namespace STEP
         /// </summary>
         private void JOG_MouseUp(object sender, MouseEventArgs e)     //泛型处理
         {
-            Button button = (Button)sender;
-            ushort data = Convert.ToUInt16(button.Tag);
             try
             {
                 // Release always writes 6 to the same address, whichever button was pressed. The
-                // Tag read above does not affect it.
+                // button's Tag does not affect it.
                 WriteSingleModbusData(FuncAddr, 6);  // 功能码z自动发
             }
             catch (Exception err)
@@ -609,15 +605,12 @@ namespace STEP
                     if (constbyte == 0)
                     {
                         // Type 0 treats the single register as unsigned, so 0xFFFF becomes 65535.
-                        // Any other type treats it as signed, so the same bits become -1 at line
-                        // 552.
-                        uint constuint = (uint)regs[0];
-                        constint = (int)constuint;
+                        // Any other type treats it as signed, so the same bits become -1.
+                        constint = regs[0];
                     }
                     else
                     {
-                        short constshort = (short)regs[0];
-                        constint = constshort;
+                        constint = (short)regs[0];
                     }
                 }
                 else
@@ -630,13 +623,11 @@ namespace STEP
                 {
                     if (constbyte == 0)
                     {
-                        uint constuint = (uint)regs1[0];
-                        constint1 = (int)constuint;
+                        constint1 = regs1[0];
                     }
                     else
                     {
-                        short constshort = (short)regs1[0];
-                        constint1 = constshort;
+                        constint1 = (short)regs1[0];
                     }
                 }
                 else
