@@ -224,20 +224,20 @@ namespace SQLiteHelper
                 { return false; }
 
                 //开始拼接sql语句，有3种情况，1、只按照一个条件查找更改。2、按照2个以上条件查找更改，3等于0
-                int LargeNumberArray = 0;//中英分别对应数组长度值，中文cSharp1大于数据2
+                int MinArrayLength = 0;//中英分别对应数组长度值，中文cSharp1大于数据2
                 // Only the shorter of the two arrays is used, so extra names or values are
                 // ignored. The split into set and where parts counts from this length, not from
                 // the length of columns.
                 if (columns.Length == values.Length)
-                    LargeNumberArray = columns.Length;
+                    MinArrayLength = columns.Length;
                 else if (columns.Length > values.Length)
-                    LargeNumberArray = values.Length;
+                    MinArrayLength = values.Length;
                 else
-                    LargeNumberArray = columns.Length;
+                    MinArrayLength = columns.Length;
 
                 #region 根据类型拼接sql语句
                 string sql = "update "+Quote_Name(tablename)+" set ";
-                for (int i = 0; i < LargeNumberArray; i++)
+                for (int i = 0; i < MinArrayLength; i++)
                 {
                     if (i == 0)
                     {
@@ -245,14 +245,14 @@ namespace SQLiteHelper
                         // targets and the last condition_number where targets. For example, with
                         // four columns and condition_number 2, this gives "set c0 = @p0, c1 = @p1
                         // where c2 = @p2 and c3 = @p3;".
-                        if (LargeNumberArray - condition_number == 1)
+                        if (MinArrayLength - condition_number == 1)
                             sql = sql + " " + Quote_Name(columns[i]) + " = @p" + i + " where ";//只有一个条件
                         else
                             sql = sql + " " + Quote_Name(columns[i]) + " = @p" + i;
                     }
-                    else if (i <= LargeNumberArray - condition_number - 2)//当循环值大于0并且小于条件值就不加条件
+                    else if (i <= MinArrayLength - condition_number - 2)//当循环值大于0并且小于条件值就不加条件
                         sql = sql + "," + Quote_Name(columns[i]) + " = @p" + i;
-                    else if (i == LargeNumberArray - condition_number - 1)
+                    else if (i == MinArrayLength - condition_number - 1)
                         sql = sql + "," + Quote_Name(columns[i]) + " = @p" + i + " where ";//有多个条件开头
                     else
                     {
@@ -262,7 +262,7 @@ namespace SQLiteHelper
                             sql = sql + " " + Quote_Name(columns[i]) + " = @p" + i + ";";
                         else
                         {
-                            if (i == LargeNumberArray - 1)//多个条件结尾
+                            if (i == MinArrayLength - 1)//多个条件结尾
                                 sql = sql + " " + Quote_Name(columns[i]) + " = @p" + i + ";";
                             else sql = sql + " " + Quote_Name(columns[i]) + " = @p" + i + " and ";
                         }
@@ -270,7 +270,7 @@ namespace SQLiteHelper
                 }
                 #endregion
                 SQLiteCommand cmd = GetCommand(sql);
-                for (int i = 0; i < LargeNumberArray; i++)
+                for (int i = 0; i < MinArrayLength; i++)
                     cmd.Parameters.AddWithValue("@p" + i, values[i] ?? "");
                 if (cmd.ExecuteNonQuery() > 0)
                 { flag = true; }
@@ -322,7 +322,7 @@ namespace SQLiteHelper
                 {
                     while (contain_sqlreader.Read())//对数据表每一行遍历添加名字到列表
                     {
-                        DisplayMemberList.Add(contain_sqlreader[("Name")].ToString());
+                        DisplayMemberList.Add(contain_sqlreader["Name"].ToString());
                     }
 
                 }//using
@@ -340,15 +340,15 @@ namespace SQLiteHelper
             int num = 0;
             try
             {
-                bool bo = true;
+                bool exist = true;
                 if (!Exist_Whether_Not(tablename))//如果确定没有
-                { bo = false; }
+                { exist = false; }
                 // Exist_Whether_Not(table, column) ends up calling Query_Table_Columns, which
                 // checks the table list again, so each call here queries sqlite_master several
                 // times.
                 if (!Exist_Whether_Not(tablename, colname))//如果确定没有
-                { bo = false; }
-                if (bo == false)
+                { exist = false; }
+                if (exist == false)
                 { return -1; }
 
                 List<string> mylist = Query_Table_Columns(tablename);
@@ -442,7 +442,7 @@ namespace SQLiteHelper
             {
                 while (contain_sqlreader.Read())//对数据表每一行遍历添加名字到列表
                 {
-                    TableNameList.Add(contain_sqlreader[("Name")].ToString());
+                    TableNameList.Add(contain_sqlreader["Name"].ToString());
                 }
 
             }//using
@@ -468,10 +468,10 @@ namespace SQLiteHelper
         public bool Exist_Whether_Not(string tablename, string column)//查询数据表中有没有这个字段false没有重复，true有重复
         {
             bool flag = false;
-            List<string> GargageNumberlist = Query_Table_Columns(tablename);//返回数据表字段名list;
-            for (int i = 0; i < GargageNumberlist.Count; i++)//查询是否有相同命名
+            List<string> listcolname = Query_Table_Columns(tablename);//返回数据表字段名list;
+            for (int i = 0; i < listcolname.Count; i++)//查询是否有相同命名
             {
-                if (string.Equals(column, GargageNumberlist[i], StringComparison.OrdinalIgnoreCase))//字段名不区分大小写，与SQLite一致
+                if (string.Equals(column, listcolname[i], StringComparison.OrdinalIgnoreCase))//字段名不区分大小写，与SQLite一致
                 { flag = true; }
             }
             return flag;
@@ -524,13 +524,13 @@ namespace SQLiteHelper
                     // Duplicates are removed by a linear scan over the values already kept. The
                     // cost is quadratic in the number of rows, and the first occurrence of each
                     // value keeps its original order.
-                    bool nummm = false;
+                    bool repeated = false;
                     for (int j = 0; j < Valuelist.Count; j++)
                     {
                         if (Valuelist[j] == myds.Tables[0].Rows[i][column].ToString())
-                        { nummm = true; break; }
+                        { repeated = true; break; }
                     }
-                    if (!nummm)
+                    if (!repeated)
                         Valuelist.Add(myds.Tables[0].Rows[i][column].ToString());
                 }
             }
@@ -681,10 +681,10 @@ namespace SQLiteHelper
             }
         }
 
-        private void Error_MB(string methods,string ee)//弹出错误提示
+        private void Error_MB(string methods,string message)//弹出错误提示
         {
             // This blocks on a modal box, so callers must run on a thread that can show UI.
-            MessageBox.Show("来自命名空间SQLiteHelper中方法" + methods + "的错误：\r\n" + ee);
+            MessageBox.Show("来自命名空间SQLiteHelper中方法" + methods + "的错误：\r\n" + message);
         }
 
         private static string Quote_Name(string name)//以双引号包裹表名或字段名
@@ -762,8 +762,8 @@ namespace SQLiteHelper
             SQLiteCommand tabledeleteCmd = GetCommand(tabledeletesql);
 
             //insert into messageinfo(id,name) select id,name from temp_table
-            string naemnewsql = "insert into " + Quote_Name(tablename) + " (" + innamestr + ") select " + innamestr + " from temp_table";
-            SQLiteCommand naemnewCmd = GetCommand(naemnewsql);
+            string fromTempsql = "insert into " + Quote_Name(tablename) + " (" + innamestr + ") select " + innamestr + " from temp_table";
+            SQLiteCommand fromTempCmd = GetCommand(fromTempsql);
 
             //删除临时数据表
             string droptemptablesql = "drop table temp_table";
@@ -791,7 +791,7 @@ namespace SQLiteHelper
                 if (!Table_Add(tablename, listnew.ToArray()))
                 { flag = false; }
 
-                naemnewCmd.ExecuteNonQuery();
+                fromTempCmd.ExecuteNonQuery();
                 droptemptableCmd.ExecuteNonQuery();
                 tran.Commit();
             }
