@@ -467,6 +467,18 @@ public class StepTests : IClassFixture<Drive>, IDisposable
         Assert.False(Until(() => drive.Lines(mark).Any(l => !l.Contains(" fn 3 ")), 500));
     }
 
+    // Mono stores a command list closed without a choice as "": that row ends the program, as an empty one does.
+    [Fact]
+    public void Program_Ends_At_An_Empty_Command_Cell()
+    {
+        Connect();
+        Program("速度 100", "", "延时 200");
+        Assert.Equal(new[] { "0 速度 100  ", "    ", " 延时 200  " }, Rows(3));
+        int mark = Mark;
+        Assert.Equal(new[] { "多段数据写入成功！" }, Click("buttonCheck"));
+        Assert.True(Until(() => drive.Lines(mark).Contains("unit 1 fn 16 addr 1024 values 2 100 0")));
+    }
+
     [Fact]
     public void Open_Rejects_More_Than_60_Lines_And_An_Unknown_Command()
     {

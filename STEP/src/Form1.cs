@@ -184,7 +184,7 @@ namespace STEP
 			int ended = 0;
 			for (int row = 0; row < MCdataView.Rows.Count; row++)
 			{
-				if (MCdataView.Rows[row].Cells[1].Value != null && ended == 0)
+				if (Convert.ToString(MCdataView.Rows[row].Cells[1].Value) != "" && ended == 0)
 				{
 					string cmdstr = MCdataView.Rows[row].Cells[1].Value.ToString();
 					int index = 0;
@@ -539,7 +539,7 @@ namespace STEP
 				string kind = "";
 				ushort code = 0;
 				string cmdstr;
-				if (MCdataView.Rows[row].Cells[1].Value == null)
+				if (Convert.ToString(MCdataView.Rows[row].Cells[1].Value) == "")
 				{
 					cmdstr = null;
 				}
